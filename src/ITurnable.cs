@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Lets callers flip a character and ask which way it faces.
+/// </summary>
+public interface ITurnable
+{
+	void TurnAround();
+
+	bool FacingRight();
+}
