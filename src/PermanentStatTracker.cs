@@ -642,7 +642,7 @@ public static class PermanentStatTracker {
 		if (cause == "Bill_Thrown")
 			AchievementsAndLeaderboardPlugin.ReportAchievementImmediately("ThrownOffTrainByBill", 100);
 
-		if (cause == "Fell" && causeOfDeath["Fell"] == 100)
+		if (cause == "Fall" && causeOfDeath["Fall"] == 100)
 			AchievementsAndLeaderboardPlugin.ReportAchievementImmediately("FellOffTrain_100", 100);
 
 
