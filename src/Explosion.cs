@@ -10,7 +10,8 @@ public class Explosion : MonoBehaviour, IDamageSource {
     public Bomb master;
     public int dmgAmt = 1;
     public float explosiveForce = 250.0f;
-    public string sourceName = "Explosion";
+    // Bill's own blast when he is hit sets no name; bombs and safes set theirs.
+    public string sourceName = "Bill";
     bool hitPlayer;
 
     void OnEnable()

@@ -1,5 +1,4 @@
 // Stand-in for the game engine (Unity): Component, Behaviour and MonoBehaviour (life cycle messages, coroutines).
-using System;
 using System.Collections;
 using System.Reflection;
 

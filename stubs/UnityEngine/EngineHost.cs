@@ -1,6 +1,5 @@
 // Stand-in for the game engine (Unity): the host's part (not an engine API): frames, world reset, scene builders, prefabs, input.
 using System;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {

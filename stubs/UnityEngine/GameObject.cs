@@ -87,8 +87,9 @@ namespace UnityEngine
 		// Calls the method of that name (private too) on every MonoBehaviour of the object.
 		public void SendMessage(string methodName, object value = null)
 		{
+			// A message method that is a coroutine is started as one, as animation events do.
 			foreach (var m in components.OfType<MonoBehaviour>().ToArray())
-				m.Message(methodName, value);
+				if (m.Message(methodName, value) is System.Collections.IEnumerator e) m.StartCoroutine(e);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine (Unity): Vector2/3/4, Quaternion, Mathf, Color, Rect.
+// Stand-in for the game engine (Unity): Vector2/3/4, Quaternion, Mathf, Color, Rect, Random.
 using System;
 
 namespace UnityEngine

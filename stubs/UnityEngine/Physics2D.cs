@@ -65,7 +65,7 @@ namespace UnityEngine
 		public static Vector2 gravity => new Vector2(0, -9.81f);
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-		static IEnumerable<Collider2D> Colliders() =>
+		static List<Collider2D> Colliders() =>
 			World.objects.Where(go => go.IsLive).SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
 		internal static void Step()
@@ -76,13 +76,14 @@ namespace UnityEngine
 				if (!body.isKinematic) body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 			}
-			var all = Colliders().ToList();
+			var all = Colliders();
+			var boxes = all.Select(c => c.bounds).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Body(a) != Body(b) && a.bounds.Overlaps(b.bounds))
+					if ((a.isTrigger || b.isTrigger) && boxes[i].Overlaps(boxes[j]) && !ReferenceEquals(a.gameObject, b.gameObject) && Body(a) != Body(b))
 						now.Add((a, b));
 				}
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
@@ -102,10 +103,14 @@ namespace UnityEngine
 			Notify(pair.b, pair.a, message);
 		}
 
+		// As in Unity: to the collider's object and, if elsewhere, to the object of the body it belongs to.
 		static void Notify(Collider2D to, Collider2D other, string message)
 		{
 			if (to.destroyed || to.dying || !to.gameObject.IsLive) return;
-			foreach (var m in to.gameObject.components.OfType<MonoBehaviour>().ToArray()) m.Message(message, other);
+			var receivers = to.gameObject.components.OfType<MonoBehaviour>();
+			var body = to.GetComponentInParent<Rigidbody2D>();
+			if (body != null && body.gameObject != to.gameObject) receivers = receivers.Concat(body.gameObject.components.OfType<MonoBehaviour>());
+			foreach (var m in receivers.ToArray()) m.Message(message, other);
 		}
 
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)

@@ -1,4 +1,4 @@
-// Stand-in for the game engine (Unity): Time (scaled and unscaled clocks of the frame loop).
+// Stand-in for the game engine (Unity): Time (the scaled clock of the frame loop).
 namespace UnityEngine
 {
 	public static class Time

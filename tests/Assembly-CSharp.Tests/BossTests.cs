@@ -6,7 +6,7 @@ using Xunit;
 public class BossTests : WorldTest
 {
 	GameObject player;
-	readonly List<Rigidbody2D> standing = new List<Rigidbody2D>();
+	List<Rigidbody2D> standing;
 
 	// The boss car: the level with a floor (Ground layer) under the player, who can take a beating.
 	void Car()
@@ -14,10 +14,11 @@ public class BossTests : WorldTest
 		player = Lvl.Level(Difficulty.Easy);
 		ItemsInventory.instance.startingHealth = 99;
 		player.GetComponent<Rigidbody2D>().gravityScale = 1;
-		standing.Add(player.GetComponent<Rigidbody2D>());
 		var floor = Lvl.Obj("Floor", 0, -1);
 		floor.layer = 8;
 		Lvl.Box(floor, 40, 1, false);
+		standing = floor.AddComponent<Floor>().bodies;
+		standing.Add(player.GetComponent<Rigidbody2D>());
 	}
 
 	T Boss<T>(float x, float y = 0, GameObject parent = null) where T : Boss
@@ -37,26 +38,10 @@ public class BossTests : WorldTest
 		return boss;
 	}
 
-	static ObjectPool Pool(GameObject prefab)
-	{
-		var pool = Lvl.Obj(prefab.name + "s").AddComponent<ObjectPool>();
-		pool.pooledObject = prefab;
-		return pool;
-	}
-
-	static GameObject Blast(float force)
-	{
-		var e = EngineHost.CreatePrefab("Explosion");
-		e.tag = "Explosion";
-		Lvl.Box(e, 3, 3);
-		e.AddComponent<Explosion>().explosiveForce = force;
-		return e;
-	}
-
 	/// <summary>
-	/// Runs the fight with the player keeping the boss in range and shooting now and then, until EndLevel loads. The stand-in has no collision
-	/// response, so the floor holds the bodies up here; its Animator plays nothing, so each animation
-	/// event is sent 0.3 s into the state that carries it, as the clip would.
+	/// Runs the fight, the player keeping the boss in range and shooting one second in two, until
+	/// EndLevel loads. The stand-in's Animator plays nothing, so each animation event is sent 0.3 s
+	/// into the state that carries it, as the clip would.
 	/// </summary>
 	void Fight(GameObject boss, float seconds, params (int state, string evt)[] events)
 	{
@@ -67,20 +52,11 @@ public class BossTests : WorldTest
 		var pc = player.GetComponent<PlayerController>();
 		for (int i = 0; i < seconds / EngineHost.FrameTime && SceneManager.GetActiveScene().name != "EndLevel"; i++)
 		{
-			// The player keeps the boss in range, faces him and shoots one second in two.
 			float d = boss.transform.position.x - player.transform.position.x;
 			input.right = d > 2.5f || d > 0 && !pc.facingRight;
 			input.left = d < -2.5f || d < 0 && pc.facingRight;
 			input.shoot = i / 50 % 2 == 1;
 			EngineHost.Frame();
-			foreach (var rb in standing)
-			{
-				if (rb && rb.transform.position.y < 0)
-				{
-					rb.transform.position = new Vector3(rb.transform.position.x, 0, 0);
-					rb.velocity = new Vector2(rb.velocity.x, Mathf.Max(rb.velocity.y, 0));
-				}
-			}
 			int state = anim.GetInteger("AnimState");
 			if (state != last) { last = state; since = 0; }
 			else if ((since += EngineHost.FrameTime) >= 0.3f && since < 0.3f + EngineHost.FrameTime)
@@ -104,7 +80,7 @@ public class BossTests : WorldTest
 		don.boomerang = boom;
 		var knife = Lvl.Prefab<BowieKnife>("Knife");
 		knife.GetComponent<BowieKnife>().speed = 3;
-		don.knifePool = Pool(knife);
+		don.knifePool = Lvl.Pool(knife);
 		don.jumpForce = 300;
 		int beaten = PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Don);
 
@@ -123,7 +99,7 @@ public class BossTests : WorldTest
 		Lvl.Obj("PickSpawn", 2.6f, 0.5f, moody.gameObject);
 		var pick = Lvl.Prefab<Pickaxe>("Pickaxe");
 		pick.GetComponent<Rigidbody2D>().gravityScale = 1;
-		moody.pickaxes = Pool(pick);
+		moody.pickaxes = Lvl.Pool(pick);
 		int beaten = PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Moody);
 
 		Fight(moody.gameObject, 40, (2, "ThrowPickaxe"));
@@ -139,11 +115,11 @@ public class BossTests : WorldTest
 		Lvl.Box(Lvl.Obj("RollCollider", 1.8f, 0, bill.gameObject), 0.8f, 0.8f, false).enabled = false;
 		var barrier = Lvl.Obj("Barrier", -2, 0, null, "Barrier");
 		Lvl.Box(barrier, 0.2f, 3, false);
-		bill.explosion = Blast(100);
+		bill.explosion = Lvl.Blast(100);
 		var bomb = Lvl.Prefab<Bomb>("Bomb");
 		bomb.AddComponent<Animator>();
-		bomb.GetComponent<Bomb>().explosion = Blast(100);
-		bill.bombPool = Pool(bomb);
+		bomb.GetComponent<Bomb>().explosion = Lvl.Blast(100);
+		bill.bombPool = Lvl.Pool(bomb);
 		int beaten = PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Bill);
 
 		Fight(bill.gameObject, 40, (1, "ThrowBomb"), (4, "StartRolling"));
@@ -163,12 +139,13 @@ public class BossTests : WorldTest
 		Lvl.Obj("RightLimit", 3, 0, arena);
 		var ut = Boss<Undertaker_Master>(2.5f, 1, arena);
 		var u = ut.gameObject;
+		u.GetComponent<Rigidbody2D>().gravityScale = 0; // he floats in
 		Lvl.Obj("ForwardCheck", 3, 0.1f, u);
 		Lvl.Obj("Revolver_Standing", 2.1f, 1.2f, u);
 		Lvl.Obj("Revolver_Crouching", 2.1f, 0.8f, u);
 		Lvl.Box(Lvl.Obj("StandingCollider", 2.5f, 1, u), 0.6f, 1.2f);
 		Lvl.Box(Lvl.Obj("CrouchingCollider", 2.5f, 1, u), 0.6f, 0.8f).enabled = false;
-		ut.smokePool = Pool(EngineHost.CreatePrefab("Smoke"));
+		ut.smokePool = Lvl.Pool(EngineHost.CreatePrefab("Smoke"));
 		var coffin = Lvl.Obj("Coffin", 2, 3, arena);
 		coffin.AddComponent<Animator>();
 		coffin.AddComponent<SpriteRenderer>();
@@ -181,5 +158,26 @@ public class BossTests : WorldTest
 		Fight(u, 90);
 		Assert.Equal(beaten + 1, PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Undertaker));
 		Assert.Equal(lives + 1, ScoreManager.Instance.Lives);
+	}
+}
+
+/// <summary>
+/// The car's floor holding up the bodies that stand on it (y 0): the stand-in has no collision
+/// response. Before each physics step it cancels the step's gravity for a body resting there.
+/// </summary>
+public class Floor : MonoBehaviour
+{
+	public List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+
+	void FixedUpdate()
+	{
+		foreach (var rb in bodies)
+		{
+			if (rb && rb.transform.position.y <= 0 && rb.velocity.y <= 0)
+			{
+				rb.transform.position = new Vector3(rb.transform.position.x, 0, 0);
+				rb.velocity = new Vector2(rb.velocity.x, -(Physics2D.gravity * rb.gravityScale * Time.fixedDeltaTime).y);
+			}
+		}
 	}
 }

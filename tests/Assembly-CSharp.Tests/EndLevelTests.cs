@@ -241,6 +241,7 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		Animator anim = don.AddComponent<Animator>();
 		don.AddComponent<SpriteRenderer>();
 		don.AddComponent<Rigidbody2D>();
+		don.AddComponent<BoxCollider2D>();
 		Add<BoxCollider2D>("LOSCollider", don);
 		Go("GroundCheck", don);
 		Go("BoomerangSpawn", don);

@@ -53,7 +53,7 @@ static class Lvl
 		return p;
 	}
 
-	static ObjectPool Pool(GameObject prefab)
+	public static ObjectPool Pool(GameObject prefab)
 	{
 		var pool = Obj(prefab.name + "Pool").AddComponent<ObjectPool>();
 		pool.pooledObject = prefab;
@@ -115,6 +115,15 @@ static class Lvl
 		return player;
 	}
 
+	public static GameObject Blast(float force)
+	{
+		var e = EngineHost.CreatePrefab("Explosion");
+		e.tag = "Explosion";
+		Box(e, 3, 3);
+		e.AddComponent<Explosion>().explosiveForce = force;
+		return e;
+	}
+
 	public static int Health(GameObject player) => player.GetComponent<PlayerHealth>().currentHealth;
 
 	public static GameObject Take(ObjectPool pool, float x, float y = 0)
@@ -146,6 +155,7 @@ public class LevelTests : WorldTest
 	public void TrainIsBuiltForTheDifficultyAndProgressAndItsSpawnersPlaceTheirCharge()
 	{
 		ScoreManager.Instance.StartNewGame(Difficulty.Normal);
+		Random.InitState(7);
 		for (int i = 0; i < 3; i++) ScoreManager.Instance.TallyLevelScore();
 		ScoreManager.Instance.ResetScores();
 		Tally.made.Clear();
@@ -180,7 +190,7 @@ public class LevelTests : WorldTest
 		int pass = Tally.Count("Passenger"), box = Tally.Count("Box") + Tally.Count("WoodenBox");
 		int flat = Tally.Count("Pink") + Tally.Count("CoalCar") + Tally.Count("Log") + Tally.Count("Cargo");
 		Assert.Equal(10, pass + box + flat);
-		Assert.True(pass <= 6 && box <= 5 && flat <= 3);
+		Assert.True(pass > 0 && pass <= 6 && box <= 5 && flat <= 3);
 		Assert.Equal(0, Tally.Count("Default"));
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Tally.Count("Caboose"), Tally.Count("PreBoss"), Tally.Count("Boss3"), Tally.Count("Locomotive") });
 		Assert.Equal(22.5f + 12.5f * pass + 12f * box + 5f * flat, ScoreManager.Instance.levelClearTime, 3);
@@ -254,6 +264,7 @@ public class LevelTests : WorldTest
 			tosser.projectileSpawn = Lvl.Obj("Spawn", e.transform.position.x - 0.3f, 0, e).transform;
 		}
 		var anim = e.GetComponent<Animator>();
+		int killed = PermanentStatTracker.GetStat(Stats.EnemiesKilled);
 		EngineHost.Frame();
 		for (int i = 0; i < 400 && Lvl.Health(player) == 5; i++)
 		{
@@ -271,6 +282,7 @@ public class LevelTests : WorldTest
 		EngineHost.Run(0.5f);
 		Assert.Equal(1, ScoreManager.Instance.enemiesShot);
 		Assert.Equal(6, anim.GetInteger("AnimState"));
+		Assert.Equal(killed + 1, PermanentStatTracker.GetStat(Stats.EnemiesKilled));
 	}
 
 	static T Person<T>(float x) where T : Civilian
@@ -349,10 +361,7 @@ public class LevelTests : WorldTest
 		Lvl.Box(s, 1, 1);
 		var safe = s.AddComponent<Safe>();
 		safe.kitLevel = kitLevel;
-		safe.explosion = EngineHost.CreatePrefab("Explosion");
-		safe.explosion.tag = "Explosion";
-		Lvl.Box(safe.explosion, 3, 3);
-		safe.explosion.AddComponent<Explosion>();
+		safe.explosion = Lvl.Blast(250);
 		return safe;
 	}
 
