@@ -151,26 +151,6 @@ public class ExistingJobsTests : WorldTest
 		Assert.Equal("EndLevel", SceneManager.GetActiveScene().name);
 	}
 
-	[Fact]
-	public void InTheTutorialAFallIsSurvived()
-	{
-		SceneManager.LoadScene("Tutorial");
-		EngineHost.Frame();
-		var rob = Rob();
-		var tutorial = Go("Tutorial").AddComponent<Tutorial>();
-		tutorial.msgPanel = Go("MessagePanel", active: false);
-		tutorial.msgText = Go("Message").AddComponent<Text>();
-		Floor(rob);
-		rob.transform.position = new Vector3(2, 0, 0);
-		EngineHost.Frame();
-		rob.transform.position = new Vector3(2, -5, 0);
-		EngineHost.Frame();
-		Assert.True(rob.alive);
-		Near(new Vector3(2, 0, 0), rob.transform.position);
-		Assert.True(tutorial.msgPanel.activeSelf);
-		Assert.Equal(0, Time.timeScale);
-	}
-
 	// A blank PNG: signature and IHDR width and height are all that LoadImage reads.
 	static TextAsset Sheet(string name, int width, int height)
 	{

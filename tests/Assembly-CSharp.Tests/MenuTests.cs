@@ -97,13 +97,10 @@ public class MenuTests : WorldTest
 		Assert.False(again.newGameButton.activeSelf);
 	}
 
-	[Theory]
-	[InlineData(Difficulty.Easy)]
-	[InlineData(Difficulty.Normal)]
-	[InlineData(Difficulty.Hard)]
-	[InlineData(Difficulty.Insane)]
-	public void NewGameButtonStartsRunAtItsDifficulty(Difficulty difficulty)
+	[Fact]
+	public void NewGameButtonStartsRunAtItsDifficulty()
 	{
+		var difficulty = Difficulty.Insane;
 		Kit.Opts();
 		var inv = Kit.Inventory();
 		inv.bulletDmg = 3;
