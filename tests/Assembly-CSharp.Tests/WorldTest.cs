@@ -26,5 +26,6 @@ public abstract class WorldTest : IDisposable
 	public void Dispose()
 	{
 		EngineHost.Reset();
+		Directory.Delete(dataPath, true);
 	}
 }
