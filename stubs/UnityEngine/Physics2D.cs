@@ -1,6 +1,7 @@
-// Stand-in for the game engine (Unity): plain 2D physics (bodies integrated, trigger enter/exit, Linecast against boxes; no collision response).
+// Stand-in for the game engine (Unity): plain 2D physics (bodies integrated, trigger enter/exit between layers that meet, Linecast against boxes; no collision response).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -83,7 +84,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && boxes[i].Overlaps(boxes[j]) && !ReferenceEquals(a.gameObject, b.gameObject) && Body(a) != Body(b))
+					if ((a.isTrigger || b.isTrigger) && boxes[i].Overlaps(boxes[j]) && !ReferenceEquals(a.gameObject, b.gameObject) && Body(a) != Body(b) && Meet(a, b))
 						now.Add((a, b));
 				}
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
@@ -92,6 +93,24 @@ namespace UnityEngine
 				Send(pair, "OnTriggerEnter2D");
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		// The project's layer collision matrix: ProjectSettings/LayerCollisionMatrix.txt beside the program,
+		// "layer,layer" a line for each pair of layers whose colliders do not meet.
+		static HashSet<(int, int)> apart;
+		static bool Meet(Collider2D a, Collider2D b)
+		{
+			if (apart == null)
+			{
+				apart = new HashSet<(int, int)>();
+				foreach (var pair in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "LayerCollisionMatrix.txt")).Where(l => l.Contains(',')))
+				{
+					int x = LayerMask.NameToLayer(pair.Split(',')[0].Trim()), y = LayerMask.NameToLayer(pair.Split(',')[1].Trim());
+					apart.Add((x, y));
+					apart.Add((y, x));
+				}
+			}
+			return !apart.Contains((a.gameObject.layer, b.gameObject.layer));
 		}
 
 		// Colliders of one body (the Rigidbody2D on the object or above it) don't meet each other.

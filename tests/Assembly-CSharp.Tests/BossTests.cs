@@ -30,7 +30,9 @@ public class BossTests : WorldTest
 		rb.gravityScale = 1;
 		standing.Add(rb);
 		Lvl.Box(b, 0.8f, 1.2f);
-		Lvl.Box(Lvl.Obj("LOSCollider", x, y, b), 8, 3);
+		var los = Lvl.Obj("LOSCollider", x, y, b);
+		los.layer = LayerMask.NameToLayer("Sight");
+		Lvl.Box(los, 8, 3);
 		Lvl.Obj("GroundCheck", x, y - 0.9f, b);
 		var boss = b.AddComponent<T>();
 		boss.celebrationSounds = boss.hurtSounds = new AudioClip[2];

@@ -242,7 +242,7 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		don.AddComponent<SpriteRenderer>();
 		don.AddComponent<Rigidbody2D>();
 		don.AddComponent<BoxCollider2D>();
-		Add<BoxCollider2D>("LOSCollider", don);
+		Add<BoxCollider2D>("LOSCollider", don).gameObject.layer = LayerMask.NameToLayer("Sight");
 		Go("GroundCheck", don);
 		Go("BoomerangSpawn", don);
 		Don_Master boss = don.AddComponent<Don_Master>();
@@ -250,6 +250,7 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		boss.hurtSounds = new AudioClip[1];
 		EngineHost.Frame();
 		GameObject shot = Go("Bullet");
+		shot.layer = LayerMask.NameToLayer("Bullet");
 		shot.AddComponent<SpriteRenderer>();
 		shot.AddComponent<BoxCollider2D>();
 		BulletScript bullet = shot.AddComponent<BulletScript>();

@@ -76,7 +76,9 @@ static class Lvl
 		Obj("Inventory").AddComponent<ItemsInventory>();
 
 		var pm = Obj("Pools").AddComponent<PoolManager>();
-		pm.bulletPool = Pool(Prefab<BulletScript>("Bullet", "Bullet"));
+		var bullet = Prefab<BulletScript>("Bullet", "Bullet");
+		bullet.layer = LayerMask.NameToLayer("Bullet");
+		pm.bulletPool = Pool(bullet);
 		pm.lootPool = Pool(Prefab<Loot>("Loot"));
 		pm.whiskeyPool = Pool(Prefab<Whiskey>("Whiskey"));
 		pm.superHealthPool = Pool(Prefab<SuperHealth>("SuperHealth"));
@@ -211,7 +213,9 @@ public class LevelTests : WorldTest
 		e.AddComponent<Animator>();
 		Lvl.Body(e);
 		Lvl.Box(e, 0.5f, 1, false);
-		Lvl.Box(Lvl.Obj("LOSCollider", x, 0, e), sight, 2, true, sight / 2);
+		var los = Lvl.Obj("LOSCollider", x, 0, e);
+		los.layer = LayerMask.NameToLayer("Sight");
+		Lvl.Box(los, sight, 2, true, sight / 2);
 		Lvl.Obj("Revolver", x + 0.4f, 0.2f, e);
 		Lvl.Obj("GroundCheck", x, -1, e);
 		e.AddComponent<T>().myName = typeof(T).Name;
@@ -274,12 +278,18 @@ public class LevelTests : WorldTest
 		}
 		Assert.Equal(4, Lvl.Health(player));
 
-		player.transform.position = e.transform.position - new Vector3(1.5f, 0, 0);
+		// From beyond the bullet's reach (3) the shot crosses his sight trigger and misses; up
+		// close one shot counts one hit and, at his last point of health, one kill.
 		var input = InputController.inputController;
-		input.ButtonPressed(InputButtons.Shoot);
-		EngineHost.Frame();
-		input.ButtonReleased(InputButtons.Shoot);
-		EngineHost.Run(0.5f);
+		foreach (float away in new[] { 4.5f, 1.5f })
+		{
+			player.transform.position = e.transform.position - new Vector3(away, 0, 0);
+			input.ButtonPressed(InputButtons.Shoot);
+			EngineHost.Frame();
+			input.ButtonReleased(InputButtons.Shoot);
+			EngineHost.Run(0.7f);
+			Assert.Equal(away < 3 ? 1 : 0, ScoreManager.Instance.shotsHit);
+		}
 		Assert.Equal(1, ScoreManager.Instance.enemiesShot);
 		Assert.Equal(6, anim.GetInteger("AnimState"));
 		Assert.Equal(killed + 1, PermanentStatTracker.GetStat(Stats.EnemiesKilled));

@@ -44,6 +44,7 @@ public class PlayerTests : WorldTest
 		opts.AddComponent<Options>().masterMix = new AudioMixer();
 		opts.SetActive(true);
 		var bullet = EngineHost.CreatePrefab("Bullet");
+		bullet.layer = LayerMask.NameToLayer("Bullet");
 		bullet.AddComponent<SpriteRenderer>();
 		Box(bullet, 0.1f, 0.1f, true);
 		bullet.AddComponent<BulletScript>();
