@@ -360,6 +360,12 @@ public class RatingPromptPlugin : MonoBehaviour
 			jc.CallStatic ("promptUserForRating");
 		}
 	}
+
+	// The plugin sends the player's answer here by message: "true" to be reminded later.
+	public void UserRespondedToRatingPrompt(string remindUserLater)
+	{
+		PermanentStatTracker.UserRespondedToRatingPrompt(remindUserLater);
+	}
 }
 
 public abstract class SocialPlugin : MonoBehaviour

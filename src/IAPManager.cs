@@ -16,7 +16,6 @@ public static class IAPManager
     {
         iapOwnedByPlayer = new List<string>();
         productList = new List<ProductInfo>();
-        Save_Test();
         IAPPlugin.FetchProductList();
         Load();
     }

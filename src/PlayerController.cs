@@ -33,7 +33,8 @@ public class PlayerController : MonoBehaviour
 	InputController input;
 	float gravity;
 	float nextShot;
-	// Source of the last bounce until the player lands; a fall meanwhile is blamed on it.
+	// Source of the last bounce until the player lands; a fall meanwhile is blamed on it when the
+	// stats know that throw (Moody's or Bill's), else it is a plain fall.
 	string thrownBy;
 	Vector3 safePosition;
 
@@ -212,7 +213,7 @@ public class PlayerController : MonoBehaviour
 		}
 		alive = false;
 		input.InputIsLocked = true;
-		if (cause == "Fall" && thrownBy != null)
+		if (cause == "Fall" && (thrownBy == "Moody" || thrownBy == "Bill"))
 		{
 			cause = thrownBy + "_Thrown";
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the game's Android Java plugin, reached through AndroidJavaClass.CallStatic.
-// Billing answers unpaid: a payment request is recorded and completes nothing.
+// Billing answers unpaid: a payment request is recorded and completes nothing. The answer to the
+// rating prompt comes only from a caller's AnswerRatingPrompt.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +41,13 @@ public static class JavaPluginStandIn
 	public static void promptUserForRating()
 	{
 		RatingPrompts++;
+	}
+
+	// The player's answer to the rating prompt (a test's call stands for the tap), sent back as the
+	// plugin does: a message to the object that holds the game's RatingPromptPlugin.
+	public static void AnswerRatingPrompt(bool remindLater)
+	{
+		GameObject.Find("RatingPromptPlugin")?.SendMessage("UserRespondedToRatingPrompt", remindLater ? "true" : "false");
 	}
 
 	public static void share()

@@ -24,6 +24,7 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject => this;
+		public static GameObject Find(string name) => World.objects.FirstOrDefault(go => go.IsLive && go.name == name);
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && ((object)transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		internal bool IsPrefab => transform.root.gameObject.isPrefabRoot;

@@ -54,6 +54,7 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		if (ItemsInventory.instance == null)
 			Add<ItemsInventory>("Inventory");
 		Add<SocialMediaManager>("Social");
+		Add<RatingPromptPlugin>("RatingPromptPlugin");
 		detail = Add<DetailDisplay>("Detail");
 		detail.waitTime = 0.5f;
 		detail.staticElements = Go("DetailStatic");
@@ -267,15 +268,16 @@ public class EndLevelTests : WorldTest, System.IDisposable
 	}
 
 	[Fact]
-	public void RatingPromptComesWhenDueAndRemindLaterWaitsFifteenTrains()
+	public void RatingPromptComesWhenDueRemindLaterWaitsFifteenTrainsAndNoEndsIt()
 	{
 		score.StartNewGame(Difficulty.Normal);
+		Add<RatingPromptPlugin>("RatingPromptPlugin");
 		PermanentStatTracker.EndLevel(false);
 		while (PermanentStatTracker.ShouldUserBePromptedForAppRating())
-			PermanentStatTracker.UserRespondedToRatingPrompt("true");
+			JavaPluginStandIn.AnswerRatingPrompt(true);
 		while (!PermanentStatTracker.ShouldUserBePromptedForAppRating())
 			PermanentStatTracker.EndLevel(false);
-		PermanentStatTracker.UserRespondedToRatingPrompt("true");
+		JavaPluginStandIn.AnswerRatingPrompt(true);
 		for (int i = 0; i < 14; i++)
 			PermanentStatTracker.EndLevel(false);
 		Assert.False(PermanentStatTracker.ShouldUserBePromptedForAppRating());
@@ -284,6 +286,10 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		PlayEndLevel();
 		ToSummary();
 		Assert.Equal(1, JavaPluginStandIn.RatingPrompts);
+		JavaPluginStandIn.AnswerRatingPrompt(false);
+		for (int i = 0; i < 30; i++)
+			PermanentStatTracker.EndLevel(false);
+		Assert.False(PermanentStatTracker.ShouldUserBePromptedForAppRating());
 		share.ShareOnAndroid();
 		Assert.Equal(1, JavaPluginStandIn.Shares);
 	}

@@ -272,20 +272,25 @@ public class PlayerTests : WorldTest
 	}
 
 	[Fact]
-	public void AFallAfterABounceBlamesTheThrowerAndTheLastLifeEndsTheGame()
+	public void AFallAfterABounceBlamesAKnownThrowerAndTheLastLifeEndsTheGame()
 	{
-		Level(0, 1);
-		ScoreManager.Instance.AddLives(1 - ScoreManager.Instance.Lives);
-		FloorDestroyerAt(-5);
-		EngineHost.Frame();
-		int thrown = PermanentStatTracker.GetCauseOfDeath("Moody_Thrown");
-		// Thrown up and past the end of the floor.
-		rob.BouncePlayer(new Vector3(600, 300), "Moody");
-		EngineHost.Run(2.5f);
+		int fell = PermanentStatTracker.GetCauseOfDeath("Fall"), thrown = PermanentStatTracker.GetCauseOfDeath("Moody_Thrown");
+		// Thrown up and past the end of the floor: by a safe's blast, a thrower the stats don't know,
+		// it is a plain fall; by Moody, on the last life, his throw.
+		foreach (string thrower in new[] { "Explosion_Safe", "Moody" })
+		{
+			Level(0, 1);
+			ScoreManager.Instance.AddLives(thrower == "Moody" ? 1 - ScoreManager.Instance.Lives : 0);
+			FloorDestroyerAt(-5);
+			EngineHost.Frame();
+			rob.BouncePlayer(new Vector3(600, 300), thrower);
+			EngineHost.Run(4.5f);
+			Assert.Equal(thrower == "Moody" ? "GameOver" : "EndLevel", SceneManager.GetActiveScene().name);
+		}
+		Assert.Equal(fell + 1, PermanentStatTracker.GetCauseOfDeath("Fall"));
+		Assert.Equal(0, PermanentStatTracker.GetCauseOfDeath("Explosion_Safe_Thrown"));
 		Assert.Equal(thrown + 1, PermanentStatTracker.GetCauseOfDeath("Moody_Thrown"));
 		Assert.True(ScoreManager.Instance.gameOver);
-		EngineHost.Run(2f);
-		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
 	}
 
 	Tutorial TutorialScene()
