@@ -15,11 +15,8 @@ namespace UnityEngine.Advertisements
 	{
 		static int readyAds;
 
-		public static bool isInitialized { get; private set; }
-
 		public static void Initialize(string gameId)
 		{
-			isInitialized = true;
 		}
 
 		public static bool IsReady()
@@ -42,11 +39,10 @@ namespace UnityEngine.Advertisements
 			readyAds++;
 		}
 
-		/// <summary>Stand-in only: no ad ready, not initialised.</summary>
+		/// <summary>Stand-in only: no ad ready.</summary>
 		public static void Reset()
 		{
 			readyAds = 0;
-			isInitialized = false;
 		}
 	}
 }

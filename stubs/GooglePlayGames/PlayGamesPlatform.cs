@@ -15,9 +15,6 @@ namespace GooglePlayGames
 		/// <summary>Stand-in only: "score &lt;board&gt; &lt;value&gt;" and "progress &lt;id&gt; &lt;value&gt;" lines.</summary>
 		public static readonly List<string> Reports = new List<string>();
 
-		/// <summary>Stand-in only: how often an achievements or leaderboard UI was asked for.</summary>
-		public static int UICalls;
-
 		public static PlayGamesPlatform Instance { get; private set; }
 
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
@@ -51,12 +48,10 @@ namespace GooglePlayGames
 
 		public void ShowAchievementsUI()
 		{
-			UICalls++;
 		}
 
 		public void ShowLeaderboardUI()
 		{
-			UICalls++;
 		}
 
 		/// <summary>Stand-in only: signed out, sign-in succeeds, nothing reported.</summary>
@@ -65,7 +60,6 @@ namespace GooglePlayGames
 			Instance = null;
 			AuthenticateSucceeds = true;
 			Reports.Clear();
-			UICalls = 0;
 		}
 	}
 

@@ -1,21 +1,16 @@
-// Stand-in for the game engine (Unity): audio sources, clips and mixers keep their state; no sound is output.
+// Stand-in for the game engine (Unity): audio sources keep their clip, mixers their values; no sound is output.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AudioClip : Object
-	{
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-			new AudioClip { name = name };
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine (Unity): the host's part (not an engine API): frames, world reset, scene builders, prefabs, input.
+// Stand-in for the game engine (Unity): the host's part (not an engine API): frames, world reset, scene builders, prefabs, input, screen size.
 using System;
 
 namespace UnityEngine
@@ -14,10 +14,16 @@ namespace UnityEngine
 			World.Reset();
 			Input.buttons.Clear();
 			Handheld.vibrations = 0;
-			Screen.width = 1920;
-			Screen.height = 1080;
+			SetScreen(1920, 1080);
 			Application.targetFrameRate = -1;
 			Social.Active = new SocialPlatforms.Local();
+		}
+
+		// The device's screen size in pixels.
+		public static void SetScreen(int width, int height)
+		{
+			Screen.width = width;
+			Screen.height = height;
 		}
 
 		public static void RegisterScene(string name, Action build) => World.scenes[name] = build;

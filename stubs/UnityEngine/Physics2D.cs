@@ -6,18 +6,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
-
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
 		public float mass { get; set; } = 1;
 		public float gravityScale { get; set; } = 1;
-		public bool isKinematic { get; set; }
 
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-			velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+		public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;
 	}
 
 	public class Collider2D : Behaviour
@@ -33,12 +29,6 @@ namespace UnityEngine
 	{
 		public Vector2 size { get; set; } = new Vector2(1, 1);
 		internal override Vector3 LocalSize() => size;
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius { get; set; } = 0.5f;
-		internal override Vector3 LocalSize() => new Vector3(radius * 2, radius * 2, 0);
 	}
 
 	public struct Bounds
@@ -74,7 +64,7 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			foreach (var body in World.objects.Where(go => go.IsLive).SelectMany(go => go.components.OfType<Rigidbody2D>()).ToList())
 			{
-				if (!body.isKinematic) body.velocity += gravity * body.gravityScale * dt;
+				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 			}
 			var all = Colliders();

@@ -45,27 +45,13 @@ namespace UnityEngine
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		// Reads the size from a PNG (IHDR) or JPEG (SOFn) header; no pixels are decoded.
+		// Reads the size from a PNG (IHDR) header; no pixels are decoded.
 		public bool LoadImage(byte[] data)
 		{
-			if (data == null) return false;
-			if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				width = Int(data, 16, 4);
-				height = Int(data, 20, 4);
-				return true;
-			}
-			for (int i = 2; data.Length > 1 && data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length; i += 2 + Int(data, i + 2, 2))
-			{
-				byte marker = data[i + 1];
-				if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-				{
-					height = Int(data, i + 5, 2);
-					width = Int(data, i + 7, 2);
-					return true;
-				}
-			}
-			return false;
+			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+			width = Int(data, 16, 4);
+			height = Int(data, 20, 4);
+			return true;
 		}
 		static int Int(byte[] d, int at, int count)
 		{

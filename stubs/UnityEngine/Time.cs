@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double now, levelStart;
+		internal static double now;
 		internal static bool inFixedStep;
 		static float frameDelta;
 
@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
 		public static float fixedDeltaTime => EngineHost.FrameTime;
 		public static float timeScale { get; set; } = 1;
-		public static float timeSinceLevelLoad => (float)(now - levelStart);
 
 		internal static void Advance()
 		{
@@ -21,7 +20,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			now = levelStart = 0;
+			now = 0;
 			frameDelta = 0;
 			timeScale = 1;
 		}

@@ -195,7 +195,6 @@ namespace UnityEngine
 			foreach (var go in objects.ToArray())
 				if (!go.destroyed && (object)go.transform.parent == null && !go.keepOnLoad && !go.isPrefabRoot) DestroyNow(go);
 			SceneManager.activeScene = new Scene(name);
-			Time.levelStart = Time.now;
 			if (op != null) op.isDone = true;
 			if (scenes.TryGetValue(name, out var build)) build();
 		}

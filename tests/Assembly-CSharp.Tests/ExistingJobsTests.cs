@@ -89,9 +89,13 @@ public class ExistingJobsTests : WorldTest
 		Near(new Vector3(10, 5.5f, -10), cam.transform.position);
 	}
 
-	[Fact]
-	public void CamerasTakeTheirSizeFromTheScreenAndEaseToTheBossArena()
+	// A 4:3 screen keeps its own size, a lower bound below the train and a wider, raised boss view.
+	[Theory]
+	[InlineData(1920, 1080, 2.8125f, 2.5f, 3.28f, 0f)]
+	[InlineData(1024, 768, 2.6f, 0f, 3.7f, 0.25f)]
+	public void CamerasTakeTheirSizeFromTheScreenAndEaseToTheBossArena(int width, int height, float size, float y, float bossZoom, float bossRaise)
 	{
+		EngineHost.SetScreen(width, height);
 		var cam = MainCamera();
 		cam.gameObject.AddComponent<CamAdjustment>();
 		var script = cam.gameObject.AddComponent<CameraScript>();
@@ -101,17 +105,18 @@ public class ExistingJobsTests : WorldTest
 		var bgCam = bg.AddComponent<Camera>();
 		bg.AddComponent<BGCam>();
 		EngineHost.Frame();
-		Assert.Equal(Screen.height * 5f / Screen.width, cam.orthographicSize, 3);
+		Assert.Equal(size, cam.orthographicSize, 3);
 		Assert.Equal(cam.orthographicSize, bgCam.orthographicSize);
+		Near(new Vector3(0, y, -10), cam.transform.position);
 
 		var arena = Go("BossStart");
 		arena.transform.position = new Vector3(30, 4, 0);
 		script.ChangeTarget(arena);
 		EngineHost.Run(5);
-		Near(new Vector3(30, 4, -10), cam.transform.position);
-		Assert.Equal(3.28f, cam.orthographicSize, 2);
-		Assert.Equal(3.28f, bgCam.orthographicSize, 2);
-		Assert.Equal(7, bg.transform.position.y, 2);
+		Near(new Vector3(30, 4 + bossRaise, -10), cam.transform.position);
+		Assert.Equal(bossZoom, cam.orthographicSize, 2);
+		Assert.Equal(bossZoom, bgCam.orthographicSize, 2);
+		Assert.Equal(7 + bossRaise, bg.transform.position.y, 2);
 	}
 
 	// The trigger under the train that follows the player.

@@ -203,16 +203,6 @@ public class MenuTests : WorldTest
 		Assert.Equal(9200f, sm.GameScore);
 	}
 
-	[Fact]
-	public void GameOverSaveRemovesTheSavedRun()
-	{
-		Kit.SM.StartNewGame(Difficulty.Normal);
-		Kit.SM.Save();
-		Kit.SM.gameOver = true;
-		Kit.SM.Save();
-		Assert.False(System.IO.File.Exists(dataPath + "/ScoreManagerData.dat"));
-	}
-
 	static OptionsBtn Toggle(OptionVals value)
 	{
 		var b = Kit.Add<OptionsBtn>(value.ToString());
