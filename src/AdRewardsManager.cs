@@ -63,8 +63,20 @@ public static class AdRewardsManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(SavePath, FileMode.Open);
-            AdRewardsData data = (AdRewardsData)bf.Deserialize(file);
-            file.Close();
+            AdRewardsData data;
+            try
+            {
+                data = (AdRewardsData)bf.Deserialize(file);
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log(e);
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
             bulletsDoExtraDamage = data.bulletsDoExtraDamage;
         }
     }

@@ -11,11 +11,15 @@ public static class AchievementsAndLeaderboardPlugin
 
 	private static bool reportHighscoresAndAchievements = true;
 
-	private static void authenticateUser()
+	private static void authenticateUser(Action whenSignedIn)
 	{
-		// Authentication is asynchronous: callers go on to report or open UI straight away, before
-		// this callback has set the reporting flag.
-		if (!Social.localUser.authenticated)
+		// Authentication is asynchronous: what the caller reports or opens runs once the player is
+		// signed in.
+		if (Social.localUser.authenticated)
+		{
+			whenSignedIn();
+		}
+		else
 		{
 			Social.localUser.Authenticate(delegate(bool success)
 			{
@@ -28,6 +32,7 @@ public static class AchievementsAndLeaderboardPlugin
 				else
 				{
 					EnableReporting();
+					whenSignedIn();
 				}
 			});
 		}
@@ -38,27 +43,33 @@ public static class AchievementsAndLeaderboardPlugin
 	/// </summary>
 	private static void _showLeaderboard(string LeaderboardID)
 	{
-		AchievementsAndLeaderboardPlugin.authenticateUser();
-		Social.Active.ShowLeaderboardUI();
+		AchievementsAndLeaderboardPlugin.authenticateUser(delegate
+		{
+			Social.Active.ShowLeaderboardUI();
+		});
 	}
 
 	private static void _reportScore(string difficulty, float score)
 	{
-		AchievementsAndLeaderboardPlugin.authenticateUser();
-		// The float score is truncated toward zero when cast to long, so 1234.9 is posted as 1234.
-		Social.ReportScore((long)score, AchievementsAndLeaderboardPlugin.GetLeaderboardID(difficulty), delegate(bool success)
+		AchievementsAndLeaderboardPlugin.authenticateUser(delegate
 		{
-			if (!success)
+			// The float score is truncated toward zero when cast to long, so 1234.9 is posted as 1234.
+			Social.ReportScore((long)score, AchievementsAndLeaderboardPlugin.GetLeaderboardID(difficulty), delegate(bool success)
 			{
-				UnityEngine.Debug.Log("Failed to report score to leaderbaord: " + difficulty);
-			}
+				if (!success)
+				{
+					UnityEngine.Debug.Log("Failed to report score to leaderbaord: " + difficulty);
+				}
+			});
 		});
 	}
 
 	private static void _showAchievements()
 	{
-		AchievementsAndLeaderboardPlugin.authenticateUser();
-		Social.Active.ShowAchievementsUI();
+		AchievementsAndLeaderboardPlugin.authenticateUser(delegate
+		{
+			Social.Active.ShowAchievementsUI();
+		});
 	}
 
 	private static void _addAchievementToBatch(string achievementID, float steps)
@@ -92,16 +103,18 @@ public static class AchievementsAndLeaderboardPlugin
 
 	private static void _reportAchievementImmediately(string achievementID, float steps)
 	{
-		AchievementsAndLeaderboardPlugin.authenticateUser();
-		// Progress is first sent as 0 and then as the real value, so each report is two calls to
-		// Social.ReportProgress.
-		Social.ReportProgress(AchievementsAndLeaderboardPlugin.ConvertAchievementName(achievementID), 0.0, null);
-		Social.ReportProgress(AchievementsAndLeaderboardPlugin.ConvertAchievementName(achievementID), (double)steps, delegate(bool success)
+		AchievementsAndLeaderboardPlugin.authenticateUser(delegate
 		{
-			if (!success)
+			// Progress is first sent as 0 and then as the real value, so each report is two calls to
+			// Social.ReportProgress.
+			Social.ReportProgress(AchievementsAndLeaderboardPlugin.ConvertAchievementName(achievementID), 0.0, null);
+			Social.ReportProgress(AchievementsAndLeaderboardPlugin.ConvertAchievementName(achievementID), (double)steps, delegate(bool success)
 			{
-				UnityEngine.Debug.Log("Failed to report achievement progress: " + achievementID);
-			}
+				if (!success)
+				{
+					UnityEngine.Debug.Log("Failed to report achievement progress: " + achievementID);
+				}
+			});
 		});
 	}
 
@@ -469,14 +482,13 @@ public partial class DetailDisplay : EndLevelDisplay
 		{
 			return;
 		}
-		// The flag is never set to true, so the penalty list is always searched as well; a name
-		// present in both lists shows the penalty details.
+		// A name found among the bonuses is not searched for among the penalties.
 		bool flag = false;
 		foreach (Bonus current in this.score.Bonuses)
 		{
 			if (current.name == callingObj.name)
 			{
-				flag = false;
+				flag = true;
 				this.titleText.text = current.name;
 				this.valueText.text = current.pointValue.ToString();
 				this.descriptionText.text = current.description;
@@ -581,12 +593,12 @@ public class SummaryDisplay : EndLevelDisplay
 	{
 		float gameScore = this.score.GameScore;
 		float lootScored = this.score.lootScored;
-		// Zero is formatted as "0" because the "0,0" format would print "00". 1234567 becomes
+		// Thousands separators without a padding zero: 5 becomes "$5", 1234567 becomes
 		// "$1,234,567".
-		string text = "$" + ((gameScore == 0f) ? ((int)gameScore).ToString() : gameScore.ToString("0,0"));
-		string text2 = "$" + ((lootScored == 0f) ? ((int)lootScored).ToString() : lootScored.ToString("0,0"));
+		string text = "$" + ((gameScore == 0f) ? ((int)gameScore).ToString() : gameScore.ToString("#,0"));
+		string text2 = "$" + ((lootScored == 0f) ? ((int)lootScored).ToString() : lootScored.ToString("#,0"));
 		// A non-integer score ending in a single decimal digit gets a trailing 0 so it reads as
-		// cents. The "0,0" format has no decimals, so this check only fires if the text still
+		// cents. The "#,0" format has no decimals, so this check only fires if the text still
 		// contains a point.
 		if (Mathf.RoundToInt(gameScore) != gameScore && text.IndexOf(".") == text.Length - 2)
 		{
@@ -877,6 +889,8 @@ public class DebugMenu : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(this.btnX, this.btnY - this.btnHeight * 0.6f, this.btnWidth, this.btnHeight), "Restart Game"))
 		{
+			// The reload destroys this menu before its Update could restore the time scale.
+			Time.timeScale = 1f;
 			SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 			this.resumeGame = true;
 		}

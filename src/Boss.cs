@@ -23,6 +23,7 @@ public abstract class Boss : Mob, IDamageable {
     protected abstract void Celebrate();
 
     protected bool alive = true;
+    bool deathStarted;
     /// <summary>
     /// Replaced by SetDifficulty in Start; 5 stays only if the difficulty matches none of the
     /// cases.
@@ -123,6 +124,9 @@ public abstract class Boss : Mob, IDamageable {
     }
     protected virtual void Death()
     {
+        // A shot or a fall can reach a boss that is already dying; its death runs once.
+        if (deathStarted) { return; }
+        deathStarted = true;
         alive = false;
         statUpdate();
         SetAnimState(6);

@@ -44,7 +44,7 @@ public class BulletScript : MonoBehaviour, IDamageSource
 	public void TurnAround()
 	{
 		facingRight = !facingRight;
-		transform.localScale = new Vector3( -1.0f, 1.0f, 1.0f );
+		transform.localScale = new Vector3( facingRight ? 1.0f : -1.0f, 1.0f, 1.0f );
 	}
 
 	private void OnTriggerEnter2D( Collider2D target )

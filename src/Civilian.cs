@@ -102,7 +102,7 @@ public class Civilian : Mob
 
 	protected virtual void DropLootAction ()
 	{
-		if (beingRobbed) {
+		if (beingRobbed && hasLoot) {
 			GameObject cashSack = PoolManager.instance.GetLoot (transform.position, transform.rotation);
 			cashSack.SetActive (true);
 			hasLoot = false;

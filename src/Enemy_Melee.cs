@@ -64,7 +64,8 @@ public abstract class Enemy_Melee : Enemy, IDamageSource
 	{
 		if(other.tag == "Player")
 		{
-			StartCoroutine (AcquireTarget());
+			// Started by name so the base OnTriggerExit2D can stop it.
+			StartCoroutine ("AcquireTarget");
 			// The player's tagged collider is a child, so the parent object is taken as the player
 			// and as the damage target.
 			player = other.transform.parent.gameObject;

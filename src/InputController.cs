@@ -136,6 +136,8 @@ public class InputController : MonoBehaviour
             case InputButtons.OpenSafe:
                 if (safeCanBeOpened) { openSafe = buttonIsPressed; }
                 else if (safeCanBeExploded) { explodeSafe = buttonIsPressed; }
+                // A release clears both, even after the player has left the safe.
+                if (!buttonIsPressed) { openSafe = explodeSafe = false; }
                 break;
             default:
                 print("Unknown button");

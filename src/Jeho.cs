@@ -105,6 +105,7 @@ public class Jeho : Enemy_Shooter {
 				col2d.enabled = false;
 				transform.FindChild("LOSCollider").GetComponent<Collider2D>().enabled = false;
 				StartCoroutine(RemoveCharacter());
+				dying = false; // the removal starts once
 			}	
 		}
 		

@@ -72,8 +72,21 @@ public class Options : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/Options.dat", FileMode.Open);
-            Options_Data data = bf.Deserialize(file) as Options_Data;
-            file.Close();
+            Options_Data data;
+            try
+            {
+                data = bf.Deserialize(file) as Options_Data;
+            }
+            catch (System.Exception e)
+            {
+                // An unreadable save leaves the default options.
+                Debug.Log(e);
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
 
             musicIsEnabled = data.musicIsEnabled;
             sfxIsEnabled = data.sfxIsEnabled;

@@ -102,8 +102,21 @@ public static class OutfitManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/Outfits.dat", FileMode.Open); // "open" nem: "create"
-            OutfitManagerData data = (OutfitManagerData)bf.Deserialize(file);
-            file.Close();
+            OutfitManagerData data;
+            try
+            {
+                data = (OutfitManagerData)bf.Deserialize(file);
+            }
+            catch (System.Exception e)
+            {
+                // An unreadable save leaves the starting outfits.
+                Debug.Log(e);
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
 
             foreach(Outfits outfiyChwoy in data.outfitsOwnedByPlayer)
             {

@@ -36,9 +36,11 @@ public class Pickaxe : MonoBehaviour, IDamageSource {
     }
     void OnDisable()
     {
-        // Stops the 2 second timer from an earlier use and resets the direction for the next one.
+        // Stops the 2 second timer from an earlier use and resets the direction and the sprite for
+        // the next one.
         StopAllCoroutines();
         facingRight = true;
+        transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x), 1, 1);
     }
 
     void OnTriggerEnter2D(Collider2D target)

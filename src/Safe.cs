@@ -31,7 +31,7 @@ public class Safe : MonoBehaviour
 				ItemsInventory.instance.SubtractTNT (1);
 				StartCoroutine (BlowUp ());
 			}
-			// The press is used up: with the flags cleared, letting go of the button wouldn't clear it.
+			// The press is used up: a button still held does not open the next safe.
 			input.openSafe = input.explodeSafe = false;
 		}
 	}

@@ -171,8 +171,8 @@ public class ScoreManager
 
     static string Format(float value)
     {
-        // "0,0" would print zero as "00"
-        return ((int)value == 0) ? "0" : value.ToString("0,0");
+        // Thousands separators without a padding zero
+        return ((int)value == 0) ? "0" : value.ToString("#,0");
     }
 
     /// <summary>
@@ -210,8 +210,20 @@ public class ScoreManager
             return;
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file = File.Open(SavePath, FileMode.Open);
-        ScoreManagerData data = (ScoreManagerData)bf.Deserialize(file);
-        file.Close();
+        ScoreManagerData data;
+        try
+        {
+            data = (ScoreManagerData)bf.Deserialize(file);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log(e);
+            return;
+        }
+        finally
+        {
+            file.Close();
+        }
 
         Difficulty = data.difficulty;
         LevelsCompleted = data.levelsCompleted;

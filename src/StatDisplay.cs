@@ -14,7 +14,7 @@ public class StatDisplay : MonoBehaviour
         int statValue = PermanentStatTracker.GetStat(stat);
 
         if (displayAsCurrency)
-            text.text = "$" + ((statValue != 0) ? statValue.ToString("0,0") : statValue.ToString());
+            text.text = "$" + ((statValue != 0) ? statValue.ToString("#,0") : statValue.ToString());
         else
             text.text = statValue.ToString();
     }

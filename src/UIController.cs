@@ -243,8 +243,8 @@ public class UIController : MonoBehaviour
         tntText.text = ItemsInventory.instance.tntCount.ToString();
 
         float lootScoredValue = ScoreManager.Instance.lootScored;
-        // Format "0,0" would show zero as "00", so zero gets a plain ToString.
-        string lootText = (lootScoredValue != 0) ? lootScoredValue.ToString("0,0") : lootScoredValue.ToString();
+        // Thousands separators without a padding zero; zero gets a plain ToString.
+        string lootText = (lootScoredValue != 0) ? lootScoredValue.ToString("#,0") : lootScoredValue.ToString();
         this.lootText.text = "$" + lootText;
     }
 

@@ -180,7 +180,8 @@ public class Undertaker_Master : Boss
 						attackMode = Random.Range (1, 3);
 						break;
 					}
-					StartCoroutine (ResetAttackMode ());
+					StopCoroutine ("ResetAttackMode");
+					StartCoroutine ("ResetAttackMode");
 					// Every mode starts standing; only mode 3 switches back to the crouching
 					// collider below.
 					crouchingCollider.enabled = false;
@@ -353,8 +354,9 @@ public class Undertaker_Master : Boss
 			}
 		}
 		// Fell off the bottom of the world
-		if (target.name == "FloorDestroyer") {
-			// Falling out of the arena counts as losing a life, the same as being shot down.
+		if (target.name == "FloorDestroyer" && alive) {
+			// Falling out of the arena counts as losing a life, the same as being shot down; each of
+			// his colliders meets the trigger, so only a living Undertaker dies of it.
 			Death ();
 		}
 	}

@@ -40,6 +40,35 @@ public class BossTests : WorldTest
 		return boss;
 	}
 
+	// The Undertaker floating into his arena, his coffin beside it.
+	Undertaker_Master Undertaker()
+	{
+		var music = Lvl.Obj("Music");
+		music.AddComponent<AudioSource>();
+		music.AddComponent<MainLevelMusic>().tracks = new AudioClip[0];
+		var arena = Lvl.Obj("Arena");
+		Lvl.Obj("CenterPoint", 2, 0, arena);
+		Lvl.Obj("LeftLimit", 1, 0, arena);
+		Lvl.Obj("RightLimit", 3, 0, arena);
+		var ut = Boss<Undertaker_Master>(2.5f, 1, arena);
+		var u = ut.gameObject;
+		u.GetComponent<Rigidbody2D>().gravityScale = 0; // he floats in
+		Lvl.Obj("ForwardCheck", 3, 0.1f, u);
+		Lvl.Obj("Revolver_Standing", 2.1f, 1.2f, u);
+		Lvl.Obj("Revolver_Crouching", 2.1f, 0.8f, u);
+		Lvl.Box(Lvl.Obj("StandingCollider", 2.5f, 1, u), 0.6f, 1.2f);
+		Lvl.Box(Lvl.Obj("CrouchingCollider", 2.5f, 1, u), 0.6f, 0.8f).enabled = false;
+		ut.smokePool = Lvl.Pool(EngineHost.CreatePrefab("Smoke"));
+		var coffin = Lvl.Obj("Coffin", 2, 3, arena);
+		coffin.AddComponent<Animator>();
+		coffin.AddComponent<SpriteRenderer>();
+		Lvl.Box(coffin, 0.6f, 1.2f);
+		Lvl.Body(coffin).gravityScale = 1;
+		coffin.AddComponent<Coffin>().master = ut;
+		ut.coffin = coffin;
+		return ut;
+	}
+
 	/// <summary>
 	/// Runs the fight, the player keeping the boss in range and shooting one second in two, until
 	/// EndLevel loads. The stand-in's Animator plays nothing, so each animation event is sent 0.3 s
@@ -109,6 +138,45 @@ public class BossTests : WorldTest
 	}
 
 	[Fact]
+	public void MoodysPooledPickaxeFacesTheWayEachThrowSendsIt()
+	{
+		Car();
+		var moody = Boss<Moody_Master>(30);
+		Lvl.Obj("PickSpawn", 29.6f, 0.5f, moody.gameObject);
+		moody.pickaxes = Lvl.Pool(Lvl.Prefab<Pickaxe>("Pickaxe"));
+		EngineHost.Frame();
+		// He turns before each throw: right, left, right; the same pickaxe comes back each time.
+		foreach (float scaleX in new[] { -1f, 1f, -1f })
+		{
+			moody.TurnAround();
+			var pick = moody.pickaxes.GetPooledObject();
+			moody.ThrowPickaxe();
+			Assert.Equal(scaleX, pick.transform.localScale.x);
+			EngineHost.Run(2.1f);
+		}
+	}
+
+	[Fact]
+	public void ABossOnTheFloorDestroyerDiesOnce()
+	{
+		Car();
+		var moody = Boss<Moody_Master>(30);
+		var ut = Undertaker();
+		int lives = ScoreManager.Instance.Lives, beaten = PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Moody);
+		// Every collider of a boss meets the trigger.
+		foreach (var boss in new Boss[] { moody, ut })
+		{
+			var destroyer = Lvl.Obj("FloorDestroyer", boss.transform.position.x, boss.transform.position.y, null, "FloorDestroyer");
+			Lvl.Box(destroyer, 1, 1);
+			destroyer.AddComponent<FloorDestroyer>();
+		}
+		EngineHost.Run(3.8f);
+		Assert.Equal(beaten + 1, PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Moody));
+		Assert.Equal(lives, ScoreManager.Instance.Lives);
+		Assert.True(ut.coffin.activeSelf);
+	}
+
+	[Fact]
 	public void BillThrowsBombsRollsWhenShotAndFallsAtLast()
 	{
 		Car();
@@ -132,29 +200,7 @@ public class BossTests : WorldTest
 	public void UndertakerFloatsInFightsAndRisesFromHisCoffinBeforeHeFalls()
 	{
 		Car();
-		var music = Lvl.Obj("Music");
-		music.AddComponent<AudioSource>();
-		music.AddComponent<MainLevelMusic>().tracks = new AudioClip[0];
-		var arena = Lvl.Obj("Arena");
-		Lvl.Obj("CenterPoint", 2, 0, arena);
-		Lvl.Obj("LeftLimit", 1, 0, arena);
-		Lvl.Obj("RightLimit", 3, 0, arena);
-		var ut = Boss<Undertaker_Master>(2.5f, 1, arena);
-		var u = ut.gameObject;
-		u.GetComponent<Rigidbody2D>().gravityScale = 0; // he floats in
-		Lvl.Obj("ForwardCheck", 3, 0.1f, u);
-		Lvl.Obj("Revolver_Standing", 2.1f, 1.2f, u);
-		Lvl.Obj("Revolver_Crouching", 2.1f, 0.8f, u);
-		Lvl.Box(Lvl.Obj("StandingCollider", 2.5f, 1, u), 0.6f, 1.2f);
-		Lvl.Box(Lvl.Obj("CrouchingCollider", 2.5f, 1, u), 0.6f, 0.8f).enabled = false;
-		ut.smokePool = Lvl.Pool(EngineHost.CreatePrefab("Smoke"));
-		var coffin = Lvl.Obj("Coffin", 2, 3, arena);
-		coffin.AddComponent<Animator>();
-		coffin.AddComponent<SpriteRenderer>();
-		Lvl.Box(coffin, 0.6f, 1.2f);
-		Lvl.Body(coffin).gravityScale = 1;
-		coffin.AddComponent<Coffin>().master = ut;
-		ut.coffin = coffin;
+		var u = Undertaker().gameObject;
 		int lives = ScoreManager.Instance.Lives, beaten = PermanentStatTracker.GetStat(Stats.TimesPlayerDefeated_Undertaker);
 
 		Fight(u, 90);

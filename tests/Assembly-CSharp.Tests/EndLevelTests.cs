@@ -193,6 +193,7 @@ public class EndLevelTests : WorldTest, System.IDisposable
 	[Fact]
 	public void ScoreAndAchievementsReachTheSignInPlatformOnceUntilSignInFails()
 	{
+		PlayGamesPlatform.SignInWaits = true;
 		PlayGamesPlatform.Activate();
 		score.StartNewGame(Difficulty.Hard);
 		for (int i = 0; i < 3; i++)
@@ -200,6 +201,10 @@ public class EndLevelTests : WorldTest, System.IDisposable
 		Level(0, 0, 2, 0, 0, 0);
 		PlayEndLevel();
 		List<string> reports = PlayGamesPlatform.Reports;
+		// Nothing is sent before the sign-in has answered.
+		Assert.Empty(reports);
+		PlayGamesPlatform.SignInWaits = false;
+		PlayGamesPlatform.FinishSignIn();
 		Assert.Contains("score LEADERBOARD_ID_HARD " + (long)score.GameScore, reports);
 		Assert.Contains("progress ACHIEVEMENT_ID_COMPLETED_DESERT 100", reports);
 		Assert.Contains("progress ACHIEVEMENT_ID_PACIFIST 100", reports);

@@ -320,6 +320,16 @@ public class LevelTests : WorldTest
 		Person<Hobo>(10.3f);
 		EngineHost.Run(1.1f);
 		Assert.Equal(4, Lvl.Health(player)); // whiskey, as hobos mostly carry
+
+		// Touched, left and touched again within the second: one sack.
+		Person<Civilian>(20.3f);
+		foreach (float x in new[] { 20f, 25f, 20f })
+		{
+			player.transform.position = new Vector3(x, 0, 0);
+			EngineHost.Frames(3);
+		}
+		EngineHost.Run(1.1f);
+		Assert.Equal(500f, ScoreManager.Instance.lootScored);
 	}
 
 	[Fact]

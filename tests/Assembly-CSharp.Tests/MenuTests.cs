@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using GooglePlayGames;
 using UnityEngine;
@@ -153,6 +155,28 @@ public class MenuTests : WorldTest
 		Assert.Equal(Difficulty.Hard, Kit.SM.Difficulty);
 		Assert.Equal(levels, Kit.SM.LevelsCompleted);
 		Assert.Equal(1234f, Kit.SM.totalLoot);
+	}
+
+	[Fact]
+	public void UnreadableSavesLeaveTheStartingOutfitsAndTheRunInMemory()
+	{
+		File.WriteAllText(dataPath + "/Outfits.dat", "torn");
+		// OutfitManager reads its save once a process: a fresh copy of the game's assembly reads it.
+		var game = new AssemblyLoadContext("fresh", true).LoadFromAssemblyPath(typeof(OutfitManager).Assembly.Location);
+		Assert.Equal("Normal", game.GetType("OutfitManager").GetProperty("OutfitCurrentlyWorn").GetValue(null).ToString());
+
+		Kit.SM.StartNewGame(Difficulty.Hard);
+		Kit.SM.Save();
+		File.WriteAllText(dataPath + "/ScoreManagerData.dat", "torn");
+		File.WriteAllText(dataPath + "/AdRewards.dat", "torn");
+		Kit.Opts();
+		Kit.Inventory();
+		var m = Menu();
+		EngineHost.Frame();
+		m.LoadGame();
+		EngineHost.Frame();
+		Assert.Equal(Difficulty.Hard, Kit.SM.Difficulty);
+		Assert.Equal("CharIntros", Kit.Scene);
 	}
 
 	static void Level(float loot, int civs, int robbed, int enemies, int shot, int fired, int hit, float par)
