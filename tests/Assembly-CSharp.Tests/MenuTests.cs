@@ -166,7 +166,6 @@ public class MenuTests : WorldTest
 		Assert.Equal("Normal", game.GetType("OutfitManager").GetProperty("OutfitCurrentlyWorn").GetValue(null).ToString());
 
 		Kit.SM.StartNewGame(Difficulty.Hard);
-		Kit.SM.Save();
 		File.WriteAllText(dataPath + "/ScoreManagerData.dat", "torn");
 		File.WriteAllText(dataPath + "/AdRewards.dat", "torn");
 		Kit.Opts();
